@@ -283,6 +283,13 @@ namespace EyesBaby
         private WinMain()
         {
             InitializeComponent();
+            this.ShowInTaskbar = false;
+            // Mono's NotifyIcon(IContainer) and ContextMenuStrip(IContainer) do not add themselves
+            // to the container, nor does a menu item dispose its drop-down, so closing the form
+            // would leave them to finalizers that fail at exit.
+            components.Add(nicoMain);
+            components.Add(cmsMain);
+            components.Add(定时设置ToolStripMenuItem.DropDown);
         }
 
         #region 创建窗体
@@ -296,7 +303,6 @@ namespace EyesBaby
             this.TopMost = true;
             this.StartPosition = FormStartPosition.WindowsDefaultLocation;
             this.pictureBox1.BackColor = Color.Transparent;
-            this.ShowInTaskbar = false;
             Hashtable htItem = new Hashtable();
             htItem.Add("黑屏", "黑屏");
             htItem.Add("眼珠运动法", "头向上下左右旋转时，眼珠也跟着一起移动。");
@@ -488,8 +494,8 @@ namespace EyesBaby
         private void tShow_Tick(object sender, EventArgs e)
         {
             lblMsg.Text = iShowSecond.ToString();
-            nicoMain.Text = "EyesBaby" + "\n\r" + "提醒:" + tsmiMsg.Text;
             tsmiMsg.Text = "距隐藏还有 " + iShowSecond + " 秒。";
+            nicoMain.Text = "EyesBaby" + "\n\r" + "提醒:" + tsmiMsg.Text;
             if (iShowSecond == 0)
             {
                 lblMsg.Visible = false;
