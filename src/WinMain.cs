@@ -363,9 +363,9 @@ namespace EyesBaby
                 // adjuster.
                 tsmiIsOpen_Click(null, null);
             }
-            // StartupPath has no trailing backslash, so cutting at the last one gives the parent
-            // folder. For example, "C:\x\app" becomes "C:\x\WinUpdate.exe".
-            string CurVersionUpdate = Application.StartupPath.Substring(0, Application.StartupPath.LastIndexOf("\\") + 1) + "WinUpdate.exe";
+            // StartupPath has no trailing directory separator, so cutting at the last one gives the
+            // parent folder. For example, "C:\x\app" becomes "C:\x\WinUpdate.exe".
+            string CurVersionUpdate = Application.StartupPath.Substring(0, Application.StartupPath.LastIndexOf(Path.DirectorySeparatorChar) + 1) + "WinUpdate.exe";
             if (File.Exists(CurVersionUpdate))
                 System.Diagnostics.Process.Start(CurVersionUpdate);
         }
