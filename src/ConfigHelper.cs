@@ -3,8 +3,10 @@ using System.Configuration;
 namespace EyesBaby
 {
     /// <summary>
-    /// 程序设置，保存在程序的配置文件 (EyesBaby.exe.config) 的 appSettings 中，键名与属性名相同。
-    /// Each set writes the file at once, so the next start reads what the user chose.
+    /// The program's settings, kept in the appSettings of its config file (EyesBaby.exe.config)
+    /// under keys named like the members. Each set writes the file at once, so the next start reads
+    /// what the user chose; each get reads the file, as Mono keeps serving ConfigurationManager's
+    /// cached AppSettings after a save.
     /// </summary>
     public static class ConfigHelper
     {

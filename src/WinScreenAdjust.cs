@@ -38,7 +38,6 @@ namespace EyesBaby
             this.Opacity = 0.3D;
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
-            this.Text = "WinScreenAdjust";
             this.TopMost = true;
             this.ResumeLayout(false);
 
