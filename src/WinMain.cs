@@ -406,10 +406,11 @@ namespace EyesBaby
         {
             if (e.Button == MouseButtons.Left)
             {
-                // Stores the negated grab point, less the frame border and caption height.
-                // MouseMove adds this to the cursor position to get the new window location.
-                int xOffset = -e.X - SystemInformation.FrameBorderSize.Width;
-                int yOffset = -e.Y - SystemInformation.CaptionHeight - SystemInformation.FrameBorderSize.Height;
+                // Stores the negated grab point; the window has no frame or caption, so the picture
+                // starts at its corner. MouseMove adds this to the cursor position to get the new
+                // window location.
+                int xOffset = -e.X;
+                int yOffset = -e.Y;
                 mouseOffset = new Point(xOffset, yOffset);
                 isMouseDown = true;
             }
@@ -468,6 +469,7 @@ namespace EyesBaby
         /// Each call starts a new one-second countdown whose tick handler stops it at zero and
         /// calls IsShow with the opposite flag. Hidden and shown phases therefore alternate
         /// forever, with one countdown running at a time. Minutes become seconds, so "5" gives 300.
+        /// The minutes are the last number saved from each box, as a box may hold refused text.
         /// </summary>
         private void IsShow(bool b)
         {
@@ -475,7 +477,7 @@ namespace EyesBaby
             {
                 Timer t = new Timer();
                 t.Interval = 1000;
-                iShowSecond = int.Parse(txtShowMinute.Text) * 60;
+                iShowSecond = int.Parse(ConfigHelper.AutoShowMinute) * 60;
                 lblMsg.Visible = true;
                 t.Tick += new EventHandler(tShow_Tick);
                 t.Start();
@@ -485,7 +487,7 @@ namespace EyesBaby
             {
                 Timer t = new Timer();
                 t.Interval = 1000;
-                iHideSecond = int.Parse(txtHideMinute.Text) * 60;
+                iHideSecond = int.Parse(ConfigHelper.AutoHideMinute) * 60;
                 t.Tick += new EventHandler(tHide_Tick);
                 t.Start();
                 HideWin();
@@ -560,6 +562,12 @@ namespace EyesBaby
         /// <param name="e"></param>
         private void tStart_Tick(object sender, EventArgs e)
         {
+            // A hide chosen during the fade-in ends it, so that tClose_Tick alone fades out.
+            if (隐藏ToolStripMenuItem.Text == "显示")
+            {
+                ((Timer)sender).Stop();
+                return;
+            }
             Opacity += 0.1;
             if (Opacity == 1)
             {
@@ -622,10 +630,11 @@ namespace EyesBaby
             try
             {
                 // Round-tripping through an int stores the number without spaces or leading zeros.
-                // Empty or non-numeric text raises FormatException and shows the prompt.
+                // Empty or non-numeric text raises FormatException, and a number too big for an int
+                // OverflowException; both show the prompt.
                 ConfigHelper.AutoHideMinute = Convert.ToInt32(txtHideMinute.Text.Trim()).ToString();
             }
-            catch (FormatException)
+            catch (Exception ex) when (ex is FormatException || ex is OverflowException)
             {
                 MessageBox.Show("请输入数字！");
             }
@@ -637,7 +646,7 @@ namespace EyesBaby
             {
                 ConfigHelper.AutoShowMinute = Convert.ToInt32(txtShowMinute.Text.Trim()).ToString();
             }
-            catch (FormatException)
+            catch (Exception ex) when (ex is FormatException || ex is OverflowException)
             {
                 MessageBox.Show("请输入数字！");
             }

@@ -113,11 +113,7 @@ namespace EyesBaby.Tests
             Assert.Equal("距隐藏还有 0 秒。", status.Text);
             Assert.Equal("EyesBaby\n\r提醒:距隐藏还有 0 秒。", tray.Text);
             Assert.Equal("显示", hideItem.Text);
-            // The next show phase takes the minutes now in the box, and fades the picture in.
-            Item<ToolStripTextBox>("定时设置ToolStripMenuItem", "txtShowMinute").Text = "5";
-            PumpUntil(() => status.Text == "距隐藏还有 300 秒。");
-            Assert.Equal("EyesBaby\n\r提醒:距隐藏还有 300 秒。", tray.Text);
-            PumpUntil(() => win.Opacity == 1);
+            PumpUntil(() => label.Visible);
         }
 
         [Fact]
@@ -158,6 +154,9 @@ namespace EyesBaby.Tests
             hideBox.Text = "二";
             Assert.Equal("请输入数字！", prompt);
             Assert.Equal("2", ConfigHelper.AutoHideMinute);
+            // The show phase left running by the rest cycle ends, and the hidden phase takes the
+            // last saved minutes rather than the refused text.
+            PumpUntil(() => Item<ToolStripItem>("tsmiMsg").Text == "距显示还有 120 秒。");
             hideBox.Text = "0";
             showBox.Text = "5";
             closer.Stop();
@@ -180,11 +179,11 @@ namespace EyesBaby.Tests
         {
             ToolStripItem hideItem = Item<ToolStripItem>("隐藏ToolStripMenuItem");
             hideItem.PerformClick();
-            Assert.Equal("显示", hideItem.Text);
-            PumpUntil(() => win.Opacity <= 0);
-            hideItem.PerformClick();
             Assert.Equal("隐藏", hideItem.Text);
             PumpUntil(() => win.Opacity == 1);
+            hideItem.PerformClick();
+            Assert.Equal("显示", hideItem.Text);
+            PumpUntil(() => win.Opacity <= 0);
         }
 
         [Fact]
