@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using EyesBaby.Properties;
 namespace EyesBaby
 {
-    #region
     public class WinMain : Form
     {
         #region 清理所有正在使用的资源。
@@ -20,7 +19,7 @@ namespace EyesBaby
             }
             base.Dispose(disposing);
         }
-        #endregion**********
+        #endregion
         /// <summary>
         /// The single instance is built when the type is first used, and the private constructor
         /// keeps other code from making a second one.
@@ -272,7 +271,7 @@ namespace EyesBaby
 
         }
 
-        #endregion Windows 窗体设计器生成的代码**********
+        #endregion Windows 窗体设计器生成的代码
         bool isMouseDown = false;//鼠标是否按下
         Point mouseOffset;//记录鼠标指针的坐标
         int iHideSecond = 0;
@@ -668,7 +667,7 @@ namespace EyesBaby
         {
             return true;
         }
-        #endregion ******
+        #endregion
 
         private void Form1_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
         {
@@ -713,6 +712,5 @@ namespace EyesBaby
 
 
 
-    #endregion
     }
 }
