@@ -384,7 +384,7 @@ namespace EyesBaby
             // One wheel notch changes both sides by Delta (±120). Growing is always allowed, but
             // shrinking only while the form is over 200 wide and 100 tall. For example, 292×266
             // grows to 412×386. The docked picture follows the form size.
-            if (e.Delta == 120 ? true : (Size.Height > 100 && Size.Width > 200))
+            if (e.Delta == SystemInformation.MouseWheelScrollDelta || (Size.Height > 100 && Size.Width > 200))
                 Size = size;
 
             lblMsg.Location = new Point((this.Width - lblMsg.Width) / 2, (this.Height - lblMsg.Height) / 2);
@@ -408,9 +408,7 @@ namespace EyesBaby
                 // Stores the negated grab point; the window has no frame or caption, so the picture
                 // starts at its corner. MouseMove adds this to the cursor position to get the new
                 // window location.
-                int xOffset = -e.X;
-                int yOffset = -e.Y;
-                mouseOffset = new Point(xOffset, yOffset);
+                mouseOffset = new Point(-e.X, -e.Y);
                 isMouseDown = true;
             }
         }
