@@ -42,10 +42,10 @@ namespace EyesBaby
         private ToolStripMenuItem toolStripMenuItem2;
         private ToolTip tipMain;
         private ToolStripMenuItem 定时设置ToolStripMenuItem;
-        private ToolStripMenuItem toolStripMenuItem1;
+        private ToolStripMenuItem 自动隐藏时间ToolStripMenuItem;
         private ToolStripTextBox txtHideMinute;
-        private ToolStripSeparator toolStripTextBox1;
-        private ToolStripMenuItem 设定ToolStripMenuItem;
+        private ToolStripSeparator toolStripSeparator1;
+        private ToolStripMenuItem 显示时间ToolStripMenuItem;
         private ToolStripTextBox txtShowMinute;
         private ToolStripMenuItem 强制休息ToolStripMenuItem;
         private Label lblMsg;
@@ -67,10 +67,10 @@ namespace EyesBaby
             this.cmsMain = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.眨眼ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.定时设置ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.自动隐藏时间ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.txtHideMinute = new System.Windows.Forms.ToolStripTextBox();
-            this.toolStripTextBox1 = new System.Windows.Forms.ToolStripSeparator();
-            this.设定ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
+            this.显示时间ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.txtShowMinute = new System.Windows.Forms.ToolStripTextBox();
             this.强制休息ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.tsmiMsg = new System.Windows.Forms.ToolStripMenuItem();
@@ -113,20 +113,20 @@ namespace EyesBaby
             // 定时设置ToolStripMenuItem
             // 
             this.定时设置ToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.toolStripMenuItem1,
+            this.自动隐藏时间ToolStripMenuItem,
             this.txtHideMinute,
-            this.toolStripTextBox1,
-            this.设定ToolStripMenuItem,
+            this.toolStripSeparator1,
+            this.显示时间ToolStripMenuItem,
             this.txtShowMinute});
             this.定时设置ToolStripMenuItem.Name = "定时设置ToolStripMenuItem";
             this.定时设置ToolStripMenuItem.Size = new System.Drawing.Size(178, 22);
             this.定时设置ToolStripMenuItem.Text = "定时设置";
             // 
-            // toolStripMenuItem1
+            // 自动隐藏时间ToolStripMenuItem
             // 
-            this.toolStripMenuItem1.Name = "toolStripMenuItem1";
-            this.toolStripMenuItem1.Size = new System.Drawing.Size(178, 22);
-            this.toolStripMenuItem1.Text = "自动隐藏时间(分钟)";
+            this.自动隐藏时间ToolStripMenuItem.Name = "自动隐藏时间ToolStripMenuItem";
+            this.自动隐藏时间ToolStripMenuItem.Size = new System.Drawing.Size(178, 22);
+            this.自动隐藏时间ToolStripMenuItem.Text = "自动隐藏时间(分钟)";
             // 
             // txtHideMinute
             // 
@@ -135,16 +135,16 @@ namespace EyesBaby
             this.txtHideMinute.Text = "30";
             this.txtHideMinute.TextChanged += new System.EventHandler(this.txtHideMinute_TextChanged);
             // 
-            // toolStripTextBox1
+            // toolStripSeparator1
             // 
-            this.toolStripTextBox1.Name = "toolStripTextBox1";
-            this.toolStripTextBox1.Size = new System.Drawing.Size(175, 6);
+            this.toolStripSeparator1.Name = "toolStripSeparator1";
+            this.toolStripSeparator1.Size = new System.Drawing.Size(175, 6);
             // 
-            // 设定ToolStripMenuItem
+            // 显示时间ToolStripMenuItem
             // 
-            this.设定ToolStripMenuItem.Name = "设定ToolStripMenuItem";
-            this.设定ToolStripMenuItem.Size = new System.Drawing.Size(178, 22);
-            this.设定ToolStripMenuItem.Text = "显示时间(分钟)";
+            this.显示时间ToolStripMenuItem.Name = "显示时间ToolStripMenuItem";
+            this.显示时间ToolStripMenuItem.Size = new System.Drawing.Size(178, 22);
+            this.显示时间ToolStripMenuItem.Text = "显示时间(分钟)";
             // 
             // txtShowMinute
             // 
