@@ -36,7 +36,7 @@ namespace EyesBaby
         private ContextMenuStrip cmsMain;
         private ToolStripMenuItem 退出ToolStripMenuItem;
         private IContainer components = null;
-        private ToolStripMenuItem 眨眼ToolStripMenuItem;
+        private ToolStripMenuItem 选择方法ToolStripMenuItem;
         private NotifyIcon nicoMain;
         private ToolStripMenuItem 隐藏ToolStripMenuItem;
         private ToolStripMenuItem toolStripMenuItem2;
@@ -65,7 +65,7 @@ namespace EyesBaby
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(WinMain));
             this.cmsMain = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.眨眼ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.选择方法ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.定时设置ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.自动隐藏时间ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.txtHideMinute = new System.Windows.Forms.ToolStripTextBox();
@@ -92,7 +92,7 @@ namespace EyesBaby
             // cmsMain
             // 
             this.cmsMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.眨眼ToolStripMenuItem,
+            this.选择方法ToolStripMenuItem,
             this.定时设置ToolStripMenuItem,
             this.强制休息ToolStripMenuItem,
             this.tsmiMsg,
@@ -103,12 +103,12 @@ namespace EyesBaby
             this.cmsMain.Size = new System.Drawing.Size(179, 158);
             this.cmsMain.VisibleChanged += new System.EventHandler(this.contextMenuStrip1_VisibleChanged);
             // 
-            // 眨眼ToolStripMenuItem
+            // 选择方法ToolStripMenuItem
             // 
-            this.眨眼ToolStripMenuItem.Name = "眨眼ToolStripMenuItem";
-            this.眨眼ToolStripMenuItem.Size = new System.Drawing.Size(178, 22);
-            this.眨眼ToolStripMenuItem.Text = "选择方法";
-            this.眨眼ToolStripMenuItem.Click += new System.EventHandler(this.眨眼ToolStripMenuItem_Click);
+            this.选择方法ToolStripMenuItem.Name = "选择方法ToolStripMenuItem";
+            this.选择方法ToolStripMenuItem.Size = new System.Drawing.Size(178, 22);
+            this.选择方法ToolStripMenuItem.Text = "选择方法";
+            this.选择方法ToolStripMenuItem.Click += new System.EventHandler(this.选择方法ToolStripMenuItem_Click);
             // 
             // 定时设置ToolStripMenuItem
             // 
@@ -316,15 +316,15 @@ namespace EyesBaby
                 tmi.Name = item.Key.ToString();
                 tmi.ToolTipText = item.Value.ToString();
                 tmi.Click += new EventHandler(item_Click);
-                眨眼ToolStripMenuItem.DropDownItems.Add(tmi);
+                选择方法ToolStripMenuItem.DropDownItems.Add(tmi);
             }
             // Setting Checked does not raise Click, so item_Click is called directly to load the
             // default picture and tooltip. Hashtable order is not insertion order, so the submenu
             // order is not fixed.
-            if (眨眼ToolStripMenuItem.DropDownItems.Count > 0)
+            if (选择方法ToolStripMenuItem.DropDownItems.Count > 0)
             {
-                ((ToolStripMenuItem)眨眼ToolStripMenuItem.DropDownItems["黑屏"]).Checked = true;
-                item_Click(眨眼ToolStripMenuItem.DropDownItems["黑屏"], null);
+                ((ToolStripMenuItem)选择方法ToolStripMenuItem.DropDownItems["黑屏"]).Checked = true;
+                item_Click(选择方法ToolStripMenuItem.DropDownItems["黑屏"], null);
             }
             // Checked is set directly rather than through the click handler, so the saved setting
             // is only read here, not toggled.
@@ -426,7 +426,7 @@ namespace EyesBaby
             this.Close();
         }
 
-        private void 眨眼ToolStripMenuItem_Click(object sender, EventArgs e)
+        private void 选择方法ToolStripMenuItem_Click(object sender, EventArgs e)
         {
         }
         private void item_Click(object sender, EventArgs e)

@@ -85,9 +85,9 @@ namespace EyesBaby.Tests
             Assert.False(win.ShowInTaskbar);
             Assert.StartsWith("EyesBaby", Field<NotifyIcon>("nicoMain").Text);
             // Load ran once: each method once, 黑屏 checked and shown.
-            string[] methods = Item<ToolStripMenuItem>("眨眼ToolStripMenuItem").DropDownItems.Cast<ToolStripItem>().Select(i => i.Text).OrderBy(t => t).ToArray();
+            string[] methods = Item<ToolStripMenuItem>("选择方法ToolStripMenuItem").DropDownItems.Cast<ToolStripItem>().Select(i => i.Text).OrderBy(t => t).ToArray();
             Assert.Equal(new[] { "黑屏", "眼珠运动法", "眨眼法", "热冷敷交替法", "眼睛体操", "看远近法" }.OrderBy(t => t), methods);
-            Assert.True(Item<ToolStripMenuItem>("眨眼ToolStripMenuItem", "黑屏").Checked);
+            Assert.True(Item<ToolStripMenuItem>("选择方法ToolStripMenuItem", "黑屏").Checked);
             Assert.Equal(Color.Black.ToArgb(), ((Bitmap)Picture.Image).GetPixel(0, 0).ToArgb());
             // The saved settings are read back, and the cycle begins hidden.
             Assert.Equal("0", Item<ToolStripTextBox>("定时设置ToolStripMenuItem", "txtHideMinute").Text);
@@ -119,7 +119,7 @@ namespace EyesBaby.Tests
         [Fact]
         public void ChoosingAMethodShowsItsPictureAndAdvice()
         {
-            ToolStripMenuItem method = Item<ToolStripMenuItem>("眨眼ToolStripMenuItem", "眨眼法");
+            ToolStripMenuItem method = Item<ToolStripMenuItem>("选择方法ToolStripMenuItem", "眨眼法");
             method.PerformClick();
             Bitmap expected = (Bitmap)new ResourceManager("EyesBaby.Properties.Resources", typeof(WinMain).Assembly).GetObject("眨眼法");
             Assert.Equal(expected.GetPixel(0, 0), ((Bitmap)Picture.Image).GetPixel(0, 0));
